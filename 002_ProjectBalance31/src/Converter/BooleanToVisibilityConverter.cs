@@ -1,0 +1,91 @@
+#region
+
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+#endregion
+
+namespace ProjectBalance31.Converter
+{
+    /// <summary>
+    /// Maps a bool or bool? to Visible or Collapsed; a string parameter of "True" inverts the
+    /// result.
+    /// </summary>
+    public sealed class BooleanToVisibilityConverter : IValueConverter
+    {
+        #region IValueConverter Members
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return InternalConvert(value, targetType, parameter);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return InternalConvertBack(value, targetType, parameter);
+        }
+
+        #endregion
+
+        #region InternalConvert
+
+        private object InternalConvert(object value, Type targetType, object parameter)
+        {
+            try
+            {
+				bool flag = false;
+                // Any value that is neither bool nor bool? counts as false, and a null bool? also
+                // gives false.
+                if (value is bool)
+                {
+                    flag = (bool)value;
+                }
+                else if (value is bool?)
+                {
+                    bool? nullable = (bool?)value;
+                    flag = nullable.GetValueOrDefault();
+                }
+                if (parameter != null)
+                {
+                    // The parameter must be a string; anything else, or text bool.Parse rejects,
+                    // is caught and gives Collapsed.
+                    if (bool.Parse((string)parameter))
+                    {
+                        flag = !flag;
+                    }
+                }
+                if (flag)
+                    return Visibility.Visible;
+                else
+                    return Visibility.Collapsed;
+            }
+            catch (Exception) {}
+
+            return Visibility.Collapsed;
+        }
+
+        #endregion
+
+        #region InternalConvertBack
+
+        public object InternalConvertBack(object value, Type targetType, object parameter)
+        {
+			// Only Visible maps back to true; Hidden and Collapsed both give false.
+			bool flag = value is Visibility && (Visibility)value == Visibility.Visible;
+            if (parameter != null)
+            {
+                // Here the parameter is cast to bool, not parsed, so a string parameter that works
+                // in Convert throws in ConvertBack.
+                if ((bool)parameter)
+                {
+                    flag = !flag;
+                }
+            }
+            return flag;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Data;
+using System.Globalization;
+
+namespace ProjectBalance31.Converter
+{
+    public class WeigherConverter : IValueConverter
+    {
+        public object Convert(object value, Type TargetType, object parameter, CultureInfo culture)
+        {
+            // The value must be a boxed float. Going through decimal trims float noise, e.g. 2.5f
+            // shows "2.5".
+            return ((decimal)(float)value).ToString();
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string r = (string)value;
+            // TryParse writes 0 on failure, so text that fails to parse becomes 0, not NaN.
+            float result = float.NaN;
+            float.TryParse(r, out result);
+
+            return result;
+        }
+    }
+}
