@@ -9,7 +9,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Galsavia.MUI.Windows.Controls;
+using Yaohua.MUI.Windows.Controls;
 
 namespace ProjectBalance31
 {

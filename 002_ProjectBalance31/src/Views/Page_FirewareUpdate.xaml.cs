@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using CommonUtility;
 using Entity;
 using ProjectBalance31.ViewModels;
-using Galsavia.MUI.Windows.Controls;
+using Yaohua.MUI.Windows.Controls;
 
 namespace ProjectBalance31.Views
 {
