@@ -59,9 +59,14 @@ namespace CommonUtility
 		public int token;
 
 		/// <summary>
+		/// The union alt of the C struct (pointer-aligned); for subscribe its first int is the granted QoS
+		/// </summary>
+		public IntPtr alt;
+
+		/// <summary>
 		/// The Quality of Service (QoS) value
 		/// </summary>
-		public MqttQoS qos;
+		public MqttQoS qos => (MqttQoS)(int)alt.ToInt64();
 	}
 
 	/// <summary>
