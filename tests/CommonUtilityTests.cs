@@ -38,7 +38,8 @@ namespace ProjectBalance31.Tests
             string received = null;
             var got = new ManualResetEventSlim();
             var connected = new ManualResetEventSlim();
-            OperResEvent onRecv = (s, e) => { received = e.BuffString; got.Set(); };
+            // the message may come in more than one chunk
+            OperResEvent onRecv = (s, e) => { received += e.BuffString; if (received.EndsWith("scale")) got.Set(); };
             OperResultConnetEvent onConnect = (s, e) => { if (e.isConnected) connected.Set(); };
             server.RecStringEvent += onRecv;
             client.ResultConnetEvent += onConnect;

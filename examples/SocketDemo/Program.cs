@@ -17,7 +17,9 @@ namespace SocketDemo
             var connected = new ManualResetEvent(false);
 
             SocketServerHelper server = SocketServerHelper.Instance;
-            server.RecStringEvent += (s, e) => { Console.WriteLine("server received: " + e.BuffString.Substring(1)); received.Set(); };
+            string message = "hello from TCPClientHelper", text = string.Empty;
+            // BinaryWriter sends a length byte before the text, and the two may arrive as separate chunks
+            server.RecStringEvent += (s, e) => { text += e.BuffString; if (text.EndsWith(message)) { Console.WriteLine("server received: " + text.Substring(1)); received.Set(); } };
             server.SetServerIPInfo(port);
             server.Start();
 
@@ -25,7 +27,7 @@ namespace SocketDemo
             client.ResultConnetEvent += (s, e) => { if (e.isConnected) connected.Set(); };
             client.SetServerIPInfo("127.0.0.1", port, "0", "");
             client.Connect();
-            if (connected.WaitOne(5000) && client.Send("hello from TCPClientHelper"))
+            if (connected.WaitOne(5000) && client.Send(message))
                 received.WaitOne(5000);
 
             client.DisConnect();

@@ -172,10 +172,9 @@ namespace CommonUtility.Communication
             Socket conn = o as Socket;
             try
             {
-                // Only one Receive is performed, so each client gets a single read and data
-                // arriving later is ignored; the connection socket is never closed here.
-                len = conn.Receive(buff);
-                if (len != 0)
+                // Reads until the client closes the connection (Receive returns 0); a message may
+                // arrive in several chunks, each raised as it comes.
+                while ((len = conn.Receive(buff)) != 0)
                 {
                     for (int i = 0; i < len; i++)
                     {
@@ -203,6 +202,10 @@ namespace CommonUtility.Communication
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                conn.Close();
             }
         }
     }
