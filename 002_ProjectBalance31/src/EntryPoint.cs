@@ -88,6 +88,7 @@ namespace ProjectBalance31
         const string thridToolNameKey = "3rdToolName";
         public static bool isGalsaviaLv = false;
         public static string ThridToolName = "EplLabel-1.0.3.20200108.exe";
+        public const string GalsaviaProductKeyNumberString = "YOUR_PRODUCT_KEY";
 
         #region 当前登录的账户的属性
 
@@ -343,6 +344,7 @@ namespace ProjectBalance31
             AppSetting.Server_IP = "http://www.scaleserver.example";
             AppSetting.Server_Port = 18019;
             AppSetting.Server_TimeOutSecond = 3;
+            AppSetting.Server_PageSize = 20;
 
             AppSetting.Enable_CorpNameCn = true;
             AppSetting.Enable_customer = true;

@@ -61,6 +61,20 @@ namespace ProjectBalance31.Models
         }
 
         /// <summary>
+        /// 分页查询时每页条数
+        /// </summary>
+        private int _server_PageSize;
+        public int Server_PageSize
+        {
+            get { return _server_PageSize; }
+            set
+            {
+                _server_PageSize = value;
+                OnPropertyChanged("Server_PageSize");
+            }
+        }
+
+        /// <summary>
         /// 每次间隔多长时间
         /// </summary>
         private double _doWork_TimeSleepSecond;

@@ -1,4 +1,3 @@
-using ProjectBalance31.Service;
 using System.Collections.Generic;
 
 namespace ProjectBalance31.Models

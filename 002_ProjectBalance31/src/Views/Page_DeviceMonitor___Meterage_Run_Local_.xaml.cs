@@ -10,7 +10,6 @@ using ProjectBalance31.ViewModels;
 using Entity;
 using System.Collections.ObjectModel;
 using System.Threading;
-using ProjectBalance31.ViewModels.Result;
 using System.Windows.Controls.Primitives;
 using CommonUtility;
 
