@@ -166,9 +166,9 @@ namespace ProjectBalance31.ViewModels
             else
             {
 
-                // For partial input, this is a substring test on the lower-cased text, so "ab"
-                // matches "xab1". When nothing matches, the result is an empty list, not null.
-                var d = l.Where(x => x.Contains(StrDeviceInfo.ToLowerInvariant()));
+                // For partial input, this is a substring test that ignores case, so "ab"
+                // matches "XAB1". When nothing matches, the result is an empty list, not null.
+                var d = l.Where(x => x.ToLowerInvariant().Contains(StrDeviceInfo.ToLowerInvariant()));
                 ShowAllDeviceInfosAvailable = d != null ? d.ToList() : new List<string>();
                 return;
             }

@@ -193,7 +193,7 @@ namespace ProjectBalance31.ViewModels
                 return;
             }
             // An exact match falls through to the check below. Anything else is treated as partial
-            // input: a substring test on the lower-cased text, so "ab" matches "xab1".
+            // input: a substring test that ignores case, so "ab" matches "XAB1".
             if (EntryPoint.vmRoot.DeviceInfoLst.Contains(StrDeviceInfo))//精确匹配
             {
                 //不处理
@@ -201,7 +201,7 @@ namespace ProjectBalance31.ViewModels
             else
             {
                 //模糊查询
-                var d = EntryPoint.vmRoot.DeviceInfoLst.Where(x => x.Contains(StrDeviceInfo.ToLowerInvariant()));
+                var d = EntryPoint.vmRoot.DeviceInfoLst.Where(x => x.ToLowerInvariant().Contains(StrDeviceInfo.ToLowerInvariant()));
 
                 ShowAllDeviceInfosAvailable = d != null ? d.ToList() : new List<string>();
                 return;

@@ -61,6 +61,7 @@ namespace ProjectBalance31.Views
             this.DataContext = EntryPoint.vmDeviceMonitor;
             // Brings deviceShowType in line with rdb_ShowAll, which starts out checked.
             this.Rdb_ShowAll_Click(null, null);
+            this.StartUpdateDeviceShow();
         }
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -586,6 +587,7 @@ namespace ProjectBalance31.Views
 
         private void LvInputDeviceInfo_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            DeviceLocate(txDeviceInfo.Text.Trim());
         }
 
         private void UpdateCorpList()
