@@ -86,7 +86,7 @@ namespace ProjectBalance31.Tests
             var records = new List<RecordItem>
             {
                 new RecordItem { ID = 1, Device_Info = "A1", NetWeight = 1.5f, goods = "米" },
-                new RecordItem { ID = 2, Device_Info = "A2", NetWeight = 2f, goods = "面" },
+                new RecordItem { ID = 2, Device_Info = "A2", NetWeight = 12.35f, goods = "面" },
             };
             var titles = new Dictionary<string, string> { { "ID", "序号" }, { "Device_Info", "设备" }, { "NetWeight", "净重" }, { "goods", "货物" } };
             var table = DataTableTransform.ToDataTableWithTitle(records, titles);
@@ -100,6 +100,7 @@ namespace ProjectBalance31.Tests
                 Assert.Equal(2, back.Rows.Count);
                 Assert.Equal("面", back.Rows[1]["货物"].ToString());
                 Assert.Equal("1.5", back.Rows[0]["净重"].ToString());
+                Assert.Equal("12.35", back.Rows[1]["净重"].ToString());
             }
         }
 

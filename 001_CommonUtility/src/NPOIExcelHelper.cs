@@ -43,7 +43,7 @@ namespace CommonUtility
                     {
                         TypeCode code = Convert.GetTypeCode(dr[j]);
                         if (code >= TypeCode.SByte && code <= TypeCode.Decimal)
-                            row.CreateCell(j).SetCellValue(Convert.ToDouble(dr[j]));
+                            row.CreateCell(j).SetCellValue((double)Convert.ToDecimal(dr[j]));//经 decimal，12.35f 写为 12.35
                         else
                             row.CreateCell(j).SetCellValue(dr[j].ToString());
                     }
