@@ -112,6 +112,7 @@ namespace ProjectBalance31.Tests
                 try
                 {
                     Assert.True(udp.Connect());
+                    Assert.False(udp.Connect()); // refused while connected; the open connection stays usable
                     Assert.True(udp.Send(new byte[] { 0x01, 0x02, 0x03 }, 2));
                     peer.Client.ReceiveTimeout = 5000;
                     IPEndPoint from = null;

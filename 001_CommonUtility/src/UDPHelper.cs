@@ -112,9 +112,9 @@ namespace CommonUtility
             }
             catch (Exception ex)
             {
-                isConnected = false;
+                // isConnected is set only after a good connect, so a refusal leaves an open connection as it was.
                 Logger.WriteSysErr("UDPHelper.Connect：" + ex.Message);
-                return isConnected;
+                return false;
             }
         }
         /// <summary>
