@@ -59,8 +59,6 @@ namespace ProjectBalance31
 
                     if (res.Success)
                     {
-                        // 选中项是树节点的副本，记下新字符串，再次打开时显示保存后的权限
-                        account.Permissions = request.Permissions;
                         DialogResult = true;
                     }
                     else

@@ -191,6 +191,8 @@ namespace ProjectBalance31.Views
             if (winUserPermission.ShowDialog().GetValueOrDefault())
             {
                 MessageBox.Show(Application.Current.Resources["msg_ManageUser_PermissionSet_OK"].ToString());
+                // 选中项是树节点的副本，刷新树使节点持有服务器保存的权限
+                RefreshTree();
             }
         }
         #endregion
