@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -16,6 +17,12 @@ namespace ProjectBalance31.Tests
         public string Name { get; set; }
         public int Count { get; set; }
         public List<string> Tags { get; set; }
+    }
+
+    public class Weighed
+    {
+        public string Name { get; set; }
+        public int? Weight { get; set; }
     }
 
     public class CommonUtilityTests
@@ -82,6 +89,133 @@ namespace ProjectBalance31.Tests
         }
 
         [Fact]
+        public void TcpClientHeartbeatAndSendsKeepFramesWholeAndReconnectKeepsOneHeartbeat()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            var client = TCPClientHelper.Instance;
+            var connected = new SemaphoreSlim(0);
+            OperResultConnetEvent onConnect = (s, e) => { if (e.isConnected) connected.Release(); };
+            client.ResultConnetEvent += onConnect;
+            try
+            {
+                // a heartbeat every millisecond while four threads send: each frame arrives whole, each send is logged once
+                client.SetServerIPInfo("127.0.0.1", port, "1", "hb");
+                client.Connect();
+                using (TcpClient peer = listener.AcceptTcpClient())
+                {
+                    Assert.True(connected.Wait(5000));
+                    var frames = new List<string>();
+                    var reader = new Thread(() =>
+                    {
+                        var br = new BinaryReader(peer.GetStream());
+                        try { while (true) frames.Add(br.ReadString()); } catch (Exception) { }
+                    });
+                    reader.Start();
+                    var senders = Enumerable.Range(0, 4).Select(n => new Thread(() => { for (int i = 0; i < 200; i++) client.Send("message " + n); })).ToList();
+                    senders.ForEach(t => t.Start());
+                    senders.ForEach(t => t.Join());
+                    client.DisConnect();
+                    Assert.True(reader.Join(5000));
+                    Assert.All(frames, f => Assert.Matches("^(hb|message [0-3])$", f));
+                    Assert.Equal(800, frames.Count(f => f != "hb"));
+                }
+
+                // ReConnect while the heartbeat thread sleeps: only the new connection's heartbeat goes on
+                client.SetServerIPInfo("127.0.0.1", port, "200", "hb");
+                client.Connect();
+                using (TcpClient first = listener.AcceptTcpClient())
+                {
+                    Assert.True(connected.Wait(5000));
+                    client.ReConnect();
+                    using (TcpClient second = listener.AcceptTcpClient())
+                    {
+                        Assert.True(connected.Wait(5000));
+                        int beats = 0;
+                        var br = new BinaryReader(second.GetStream());
+                        second.ReceiveTimeout = 500;
+                        var watch = System.Diagnostics.Stopwatch.StartNew();
+                        try { while (watch.ElapsedMilliseconds < 2000) { br.ReadString(); beats++; } } catch (IOException) { }
+                        Assert.InRange(beats, 1, 14);
+                    }
+                }
+            }
+            finally
+            {
+                client.DisConnect();
+                client.ResultConnetEvent -= onConnect;
+                listener.Stop();
+            }
+
+            // the log keeps one entry for each of many sends from several threads
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            client.ResultConnetEvent += onConnect;
+            try
+            {
+                client.SetServerIPInfo("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port.ToString(), "0", "");
+                client.Connect();
+                using (TcpClient peer = listener.AcceptTcpClient())
+                {
+                    Assert.True(connected.Wait(5000));
+                    Thread.Sleep(100);
+                    client.LogClear();
+                    var senders = Enumerable.Range(0, 4).Select(n => new Thread(() => { for (int i = 0; i < 500; i++) client.Send("m"); })).ToList();
+                    senders.ForEach(t => t.Start());
+                    senders.ForEach(t => t.Join());
+                    Assert.Equal(2000, client.GetLog.Count);
+                }
+            }
+            finally
+            {
+                client.DisConnect();
+                client.ResultConnetEvent -= onConnect;
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void SocketServerGivesEachClientItsOwnEventArgs()
+        {
+            int port = FreeTcpPort();
+            var server = SocketServerHelper.Instance;
+            int seen = 0;
+            bool mixed = false;
+            var both = new ManualResetEventSlim();
+            var entered = new ManualResetEventSlim();
+            // the first client's handler reads its args again after the second client's data has come in
+            OperResEvent onRecv = (s, e) =>
+            {
+                string first = e.BuffString;
+                entered.Set();
+                Thread.Sleep(300);
+                if (e.BuffString != first) mixed = true;
+                if (Interlocked.Increment(ref seen) == 2) both.Set();
+            };
+            server.RecStringEvent += onRecv;
+            try
+            {
+                server.SetServerIPInfo(port.ToString());
+                server.Start();
+                using (var a = new TcpClient("127.0.0.1", port))
+                using (var b = new TcpClient("127.0.0.1", port))
+                {
+                    a.GetStream().Write(new byte[] { 0x41 }, 0, 1);
+                    Assert.True(entered.Wait(5000));
+                    b.GetStream().Write(new byte[] { 0x42 }, 0, 1);
+                    Assert.True(both.Wait(5000));
+                    Assert.False(mixed);
+                }
+            }
+            finally
+            {
+                server.Stop();
+                server.RecStringEvent -= onRecv;
+            }
+        }
+
+        [Fact]
         public void SocketServerRejectsBadPort()
         {
             string log = null;
@@ -106,8 +240,10 @@ namespace ProjectBalance31.Tests
                 Assert.False(udp.Send(new byte[] { 1 }, 1));
                 Assert.True(udp.SetConnectionInfo(localPort, "127.0.0.1", peerPort));
                 string received = null;
-                var got = new ManualResetEventSlim();
-                OperResEvent onRecv = (s, e) => { received = e.BuffString; got.Set(); };
+                var got = new AutoResetEvent(false);
+                // the first datagram's handler throws; receiving goes on
+                bool throwOnce = true;
+                OperResEvent onRecv = (s, e) => { received = e.BuffString; got.Set(); if (throwOnce) { throwOnce = false; throw new InvalidOperationException(); } };
                 udp.RecEvent += onRecv;
                 try
                 {
@@ -119,8 +255,18 @@ namespace ProjectBalance31.Tests
                     Assert.Equal(new byte[] { 0x01, 0x02 }, peer.Receive(ref from));
 
                     peer.Send(new byte[] { 0x0A, 0xFF }, 2, new IPEndPoint(IPAddress.Loopback, localPort));
-                    Assert.True(got.Wait(5000));
+                    Assert.True(got.WaitOne(5000));
                     Assert.Equal("0AFF", received);
+
+                    // a datagram from another host is received, and sends still go to the configured peer
+                    using (var other = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                    {
+                        other.Send(new byte[] { 0x07 }, 1, new IPEndPoint(IPAddress.Loopback, localPort));
+                        Assert.True(got.WaitOne(5000));
+                        Assert.Equal("07", received);
+                        Assert.True(udp.Send(new byte[] { 0x09 }, 1));
+                        Assert.Equal(new byte[] { 0x09 }, peer.Receive(ref from));
+                    }
                 }
                 finally
                 {
@@ -148,6 +294,18 @@ namespace ProjectBalance31.Tests
             Assert.Null(SerializeHelper.Deserialize(missing, typeof(Sample)));
             Assert.ThrowsAny<Exception>(() => SerializeHelper.Deserialize<Sample>(missing));
             Assert.False(SerializeHelper.Serialize(file, null));
+
+            // a bare file name is saved in the current folder
+            string bare = Guid.NewGuid().ToString("N") + ".xml";
+            try
+            {
+                Assert.True(SerializeHelper.Serialize(bare, item));
+                Assert.Equal("A1", SerializeHelper.Deserialize<Sample>(bare).Name);
+            }
+            finally
+            {
+                File.Delete(bare);
+            }
         }
 
         [Fact]
@@ -163,6 +321,15 @@ namespace ProjectBalance31.Tests
             Assert.Equal(new[] { "A1", "B2" }, new[] { back[0].Name, back[1].Name });
             Assert.Equal(2, back[1].Count);
             Assert.Equal("A1", table.Rows[0].ToEntity<Sample>().Name);
+
+            // a nullable property becomes a column of its value type; a null value is DBNull and comes back null
+            var weighed = new List<Weighed> { new Weighed { Name = "A1", Weight = 5 }, new Weighed { Name = "B2" } };
+            var withNull = weighed.ToDataTable();
+            Assert.Equal(typeof(int), withNull.Columns["Weight"].DataType);
+            Assert.Equal(new int?[] { 5, null }, withNull.ToList<Weighed>().Select(w => w.Weight));
+            var picked = DataTableTransform.ToDataTable(weighed, "Weight");
+            Assert.Equal(DBNull.Value, picked.Rows[1]["Weight"]);
+            Assert.Equal(5, DataTableTransform.ToDataTableWithTitle(weighed, new Dictionary<string, string> { { "Weight", "重量" } }).Rows[0]["重量"]);
         }
     }
 }

@@ -62,14 +62,14 @@ namespace CommonUtility
             DataTable dt = new DataTable();
             // Columns come from the declared type T, not the runtime type of each item, so
             // properties only on derived types are dropped.
-            Array.ForEach<PropertyInfo>(type.GetProperties(), p => { pList.Add(p); dt.Columns.Add(p.Name, p.PropertyType); });
+            // DataTable takes no Nullable column type, so a nullable property gets a column of its
+            // underlying type.
+            Array.ForEach<PropertyInfo>(type.GetProperties(), p => { pList.Add(p); dt.Columns.Add(p.Name, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType); });
             foreach (var item in list)
             {
                 DataRow row = dt.NewRow();
-                // A null property value is assigned as-is; for a nullable property type the column
-                // type is the Nullable type itself, which DataTable may reject when adding the
-                // column.
-                pList.ForEach(p => row[p.Name] = p.GetValue(item, null));
+                // A null property value is stored as DBNull.
+                pList.ForEach(p => row[p.Name] = p.GetValue(item, null) ?? DBNull.Value);
                 dt.Rows.Add(row);
             }
             return dt;
@@ -115,7 +115,7 @@ namespace CommonUtility
                 PropertyInfo[] propertys = list[0].GetType().GetProperties();
                 foreach (PropertyInfo pi in propertys)
                 {
-                    result.Columns.Add(pi.Name, pi.PropertyType);
+                    result.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                 }
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -168,12 +168,12 @@ namespace CommonUtility
                     // included.
                     if (propertyNameList.Count == 0)
                     {
-                        result.Columns.Add(pi.Name, pi.PropertyType);
+                        result.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     }
                     else
                     {
                         if (propertyNameList.Contains(pi.Name))
-                            result.Columns.Add(pi.Name, pi.PropertyType);
+                            result.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     }
 
                 }
@@ -230,7 +230,7 @@ namespace CommonUtility
                         var pi = props.First(o => o.Name == prop);
                         // The column name is the display title, so two properties mapped to the
                         // same title make Columns.Add throw.
-                        result.Columns.Add(propertyNameShowName[pi.Name], pi.PropertyType);
+                        result.Columns.Add(propertyNameShowName[pi.Name], Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     }
                 }
                 for (int i = 0; i < list.Count; i++)

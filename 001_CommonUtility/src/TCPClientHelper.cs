@@ -21,6 +21,7 @@ namespace CommonUtility
         private TcpClient client;//TCP客户端
         private BinaryReader br;//二进制读取流（接收字节流）
         private BinaryWriter bw;//二进制写入流（发送字节流）
+        private readonly object _sendLock = new object();
         //是否持续连接
         private volatile static bool isListen = false;
         //是否持续发送心跳
@@ -36,8 +37,8 @@ namespace CommonUtility
         private int _heartBeatDelayTimeMS;//心跳间隔时间(设为0则不进行消息循环)
         private string _heartBeatContent = string.Empty;//心跳检测字符串
         /// <summary>
-        /// Appended from several threads without locking and never trimmed unless LogClear is
-        /// called.
+        /// Appended from several threads under a lock on the list itself, and never trimmed unless
+        /// LogClear is called.
         /// </summary>
         private List<string> _log = new List<string>();
         private bool _isNeedLog = true;
@@ -92,7 +93,7 @@ namespace CommonUtility
                 Log_e.log = string.Format("{0:F} IP地址或端口配置失败，请正确输入", DateTime.Now);
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -145,7 +146,7 @@ namespace CommonUtility
                 Log_e.log = string.Format("{0:F} 成功连接服务器！", DateTime.Now);
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -163,7 +164,7 @@ namespace CommonUtility
                 Log_e.log = string.Format("{0:F} 连接服务器失败！", DateTime.Now) + ex.Message;
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -188,15 +189,16 @@ namespace CommonUtility
                     bw.Close();
                 if (client != null)
                     client.Close();
-                // If br or bw was never created, these Dispose calls throw and the catch logs it
-                // after the socket has already been closed.
-                br.Dispose();
-                bw.Dispose();
+                // br and bw are null until the first connect.
+                if (br != null)
+                    br.Dispose();
+                if (bw != null)
+                    bw.Dispose();
 
                 Log_e.log = string.Format("{0:F} 断开连接！", DateTime.Now);
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -208,7 +210,7 @@ namespace CommonUtility
                 Log_e.log = string.Format("{0:F} DisConnect！", DateTime.Now) + ex.Message;
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -251,14 +253,18 @@ namespace CommonUtility
             // Setting the flag here also revives the heartbeat if DisConnect cleared it before
             // this thread ran.
             isHeartBeat = true;
+            // The flags are static and set again by every connect, so the thread also ends once
+            // its connection has been replaced.
+            TcpClient own = client;
             try
             {
-                while (isHeartBeat)//心跳持续
+                while (isHeartBeat && own == client)//心跳持续
                 {
                     Thread.Sleep(_heartBeatDelayTimeMS);//延时
-                    // Send catches its own errors and returns false, so a broken link does not end
-                    // this loop; the catch below is reached only by other failures.
-                    Send(_heartBeatContent);
+                    // Send catches its own errors and returns false; a failed heartbeat ends this
+                    // loop through the catch below, which reports the lost connection.
+                    if (isHeartBeat && own == client && !Send(_heartBeatContent))
+                        throw new IOException("heartbeat send failed");
                 }
             }
             catch (Exception ex)
@@ -281,7 +287,7 @@ namespace CommonUtility
 
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -328,7 +334,7 @@ namespace CommonUtility
                         Log_e.log = "Server:" + strMsg;
                         if (_isNeedLog)
                         {
-                            _log.Add(Log_e.log);
+                            lock (_log) _log.Add(Log_e.log);
                         }
                         if (LogEvent != null)
                         {
@@ -356,7 +362,7 @@ namespace CommonUtility
                 }
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -373,15 +379,18 @@ namespace CommonUtility
             try
             {
                 // Writes a 7-bit-encoded length prefix followed by the string bytes, so the peer
-                // must read the same framing. Called from both the heartbeat thread and user code
-                // without a lock.
-                bw.Write(strMsg);
-                bw.Flush();
+                // must read the same framing. The heartbeat thread and user code both call this, so
+                // each frame is written under a lock.
+                lock (_sendLock)
+                {
+                    bw.Write(strMsg);
+                    bw.Flush();
+                }
 
                 Log_e.log = string.Format("{0:F} send:", DateTime.Now) + strMsg;
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -394,7 +403,7 @@ namespace CommonUtility
                 Log_e.log = string.Format("{0:F} send err", DateTime.Now);
                 if (_isNeedLog)
                 {
-                    _log.Add(Log_e.log);
+                    lock (_log) _log.Add(Log_e.log);
                 }
                 if (LogEvent != null)
                 {
@@ -445,7 +454,7 @@ namespace CommonUtility
         /// </summary>
         public void LogClear()
         {
-            _log.Clear();
+            lock (_log) _log.Clear();
         }
         /// <summary>
         /// 获得日志

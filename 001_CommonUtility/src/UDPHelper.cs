@@ -177,10 +177,11 @@ namespace CommonUtility
             {
                 try
                 {
-                    // Receive overwrites remoteIpep with the sender's address, so later Sends go
-                    // to whoever sent last. Bytes arrive as an uppercase hex string without
+                    // The sender's address goes into a local endpoint, so Sends keep going to the
+                    // configured remote. Bytes arrive as an uppercase hex string without
                     // separators, e.g. {0x0A,0xFF} becomes "0AFF".
-                    String hexRece = BitConverter.ToString(_client.Receive(ref remoteIpep)).Replace("-", string.Empty);
+                    IPEndPoint senderIpep = null;
+                    String hexRece = BitConverter.ToString(_client.Receive(ref senderIpep)).Replace("-", string.Empty);
                     Rec_e.BuffString = hexRece;
                     if (RecEvent != null)
                     {
@@ -190,9 +191,9 @@ namespace CommonUtility
                 catch (Exception ex)
                 {
                     Logger.WriteSysErr("UDPHelper.WatchingReceive：" + ex.Message);
-                    // Any receive error ends the loop for good; a new Connect is needed to receive
-                    // again.
-                    break;
+                    // A failed receive or a throwing handler is logged and receiving goes on; Close
+                    // clears isReceiveWorking to end the loop.
+                    continue;
                 }
             }
         }

@@ -21,9 +21,9 @@ namespace CommonUtility
             StreamWriter sw = null;
             try
             {
-                // Path.GetDirectoryName returns empty for a bare file name, which makes
-                // CreateDirectory throw and the method return false.
-                if (!Directory.Exists(Path.GetDirectoryName(filePath)))
+                // Path.GetDirectoryName returns empty for a bare file name, which is saved in the
+                // current folder with no directory to create.
+                if (!string.IsNullOrEmpty(Path.GetDirectoryName(filePath)) && !Directory.Exists(Path.GetDirectoryName(filePath)))
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                 }

@@ -20,7 +20,6 @@ namespace CommonUtility.Communication
         public event OperResEvent RecStringEvent;
         public event OperLogEvent LogEvent;
         public event OperResultConnetEvent ResultConnetEvent;
-        private RecvEventArgs Rec_e = new RecvEventArgs();
         private LogEventArgs Log_e = new LogEventArgs();
         private ConnectResultEventArgs ConnectResult_e = new ConnectResultEventArgs();
 
@@ -92,6 +91,8 @@ namespace CommonUtility.Communication
             }
             catch (Exception)
             {
+                // The socket that failed to bind or listen is released.
+                socket.Close();
                 ConnectResult_e.isConnected = false;
                 if (ResultConnetEvent != null)
                 {
@@ -167,8 +168,10 @@ namespace CommonUtility.Communication
         private void ReceiveMsg(object o)
         {
             int len = 0;
-            // A 1 MB buffer is allocated per client thread.
+            // A 1 MB buffer and the event args are allocated per client thread, so clients do not
+            // overwrite each other's data.
             byte[] buff = new byte[1024 * 1024];
+            RecvEventArgs Rec_e = new RecvEventArgs();
             Socket conn = o as Socket;
             try
             {
@@ -180,8 +183,8 @@ namespace CommonUtility.Communication
                     {
                         if (RecByteEvent != null)
                         {
-                            // The per-byte event reuses the same args object, so handlers must
-                            // read BuffByte before returning.
+                            // The per-byte event reuses this client's args object, so handlers
+                            // must read BuffByte before returning.
                             Rec_e.BuffByte = buff[i];
                             RecByteEvent(this, Rec_e);
                         }
