@@ -172,9 +172,9 @@ namespace ProjectBalance31.ViewModels
                 ShowAllDeviceInfosAvailable = d != null ? d.ToList() : new List<string>();
                 return;
             }
-            // Reached only on an exact match. A one-entry list is left as it is; any other list is
-            // narrowed to the typed text alone.
-            if (ShowAllDeviceInfosAvailable.Count == 1)
+            // Reached only on an exact match. A list that holds just the typed text is left as it
+            // is; any other list, or none yet, is narrowed to the typed text alone.
+            if (ShowAllDeviceInfosAvailable != null && ShowAllDeviceInfosAvailable.Count == 1 && ShowAllDeviceInfosAvailable[0] == StrDeviceInfo)
             {
                 //不处理     
             }

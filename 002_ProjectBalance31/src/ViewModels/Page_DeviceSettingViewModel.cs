@@ -207,14 +207,14 @@ namespace ProjectBalance31.ViewModels
                 return;
             }
             //如果只匹配到一个，不做提示
-            if (ShowAllDeviceInfosAvailable.Count == 1)
+            if (ShowAllDeviceInfosAvailable != null && ShowAllDeviceInfosAvailable.Count == 1 && ShowAllDeviceInfosAvailable[0] == StrDeviceInfo)
             {
                 //不处理     
             }
             else
             {
-                // Reached only on an exact match. Any other list, including an empty one, becomes
-                // the typed text alone.
+                // Reached only on an exact match. Any other list, including an empty one or none
+                // yet, becomes the typed text alone.
                 ShowAllDeviceInfosAvailable = new List<string>() { StrDeviceInfo };
             }
         }

@@ -177,12 +177,13 @@ namespace ProjectBalance31.ViewModels
         /// </summary>
         private void OnPayAccountIDChanged()
         {
-            // Empty or whitespace input shows every known account. This path returns before
-            // CanShowPayAccountIDForSelected is set, so that flag keeps its previous value. The
-            // assigned list is the same instance as EntryPoint.vmRoot.PayAccountIDLst, not a copy.
+            // Empty or whitespace input shows every known account, and the flag says whether there
+            // is any. The assigned list is the same instance as EntryPoint.vmRoot.PayAccountIDLst,
+            // not a copy.
             if (string.IsNullOrWhiteSpace(PayAccountID))
             {
                 ShowAllPayAccountIDsAvailable = EntryPoint.vmRoot.PayAccountIDLst;
+                CanShowPayAccountIDForSelected = ShowAllPayAccountIDsAvailable.Count > 0;
                 return;
             }
             else
@@ -194,10 +195,10 @@ namespace ProjectBalance31.ViewModels
                 {
                     ShowAllPayAccountIDsAvailable = EntryPoint.vmRoot.PayAccountIDLst.Where(x => x.ToLowerInvariant().Contains(PayAccountID.ToLowerInvariant()))?.ToList() ?? new List<string>();
                 }
-                else if (ShowAllPayAccountIDsAvailable == null || ShowAllPayAccountIDsAvailable.Count != 1)
+                else if (ShowAllPayAccountIDsAvailable == null || ShowAllPayAccountIDsAvailable.Count != 1 || ShowAllPayAccountIDsAvailable[0] != PayAccountID)
                 {
                     // An exact match narrows the list to that one ID. If the list already holds
-                    // exactly one entry, that entry is kept as it is.
+                    // just that ID, it is kept as it is.
                     ShowAllPayAccountIDsAvailable = new List<string>() { PayAccountID };
                 }
             }
