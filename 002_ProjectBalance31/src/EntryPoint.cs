@@ -168,7 +168,10 @@ namespace ProjectBalance31
             // Convert.ToBoolean accepts only "true" or "false", in any letter case. Any other
             // non-blank text throws here, before the window loop starts.
             isGalsaviaLv = !string.IsNullOrWhiteSpace(v1) && Convert.ToBoolean(v1);
-            ThridToolName = config.GetAppSetting(thridToolNameKey);
+            // Without a setting the built-in tool name stays.
+            string v2 = config.GetAppSetting(thridToolNameKey);
+            if (!string.IsNullOrWhiteSpace(v2))
+                ThridToolName = v2;
 
             // Settings must be loaded before ServerManager and the windows are built, since they
             // may read AppSetting.

@@ -34,7 +34,7 @@ namespace ProjectBalance31
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) => this.DragMove();
+        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) { if (e.ChangedButton == MouseButton.Left) this.DragMove(); }
 
         /// <summary>
         /// Order matters: the dictionary must be filled before LanguageInit reads it, and Languages
@@ -111,7 +111,8 @@ namespace ProjectBalance31
                     // en-US.
                     string tmp = new FileInfo(files[i]).Name.Replace("xaml", string.Empty).Replace("StringResource", string.Empty).Replace(".", string.Empty);
                     string langName = string.IsNullOrWhiteSpace(tmp) ? "en-US" : tmp;
-                    EntryPoint.vmAppSetting.Languages.Add(new LanguageInfo() { Code = langName , UIName = _langShow[langName], FilePath=files[i]});
+                    // A language with no display name here is shown by its code.
+                    EntryPoint.vmAppSetting.Languages.Add(new LanguageInfo() { Code = langName , UIName = _langShow.ContainsKey(langName) ? _langShow[langName] : langName, FilePath=files[i]});
                     // Works as the list index only because each file adds exactly one entry, in
                     // the same order as the files array.
                     if (EntryPoint.CurrentLanguage.Code == langName)

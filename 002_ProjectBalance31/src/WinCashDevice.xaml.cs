@@ -25,7 +25,7 @@ namespace ProjectBalance31
 
         #region ==============     Window Drag | Animation    ==============
 
-        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) { this.DragMove(); }
+        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) { if (e.ChangedButton == MouseButton.Left) this.DragMove(); }
 
         #endregion
 
@@ -231,9 +231,9 @@ namespace ProjectBalance31
                     EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond,
                        RESTFUL_COMMON_KEY);
 
-                // An empty or failed response leaves the old list in place; only the overlay is
-                // hidden.
-                if (respnsCashDeviceLst != null && respnsCashDeviceLst.Success && respnsCashDeviceLst.Data != null && respnsCashDeviceLst.Data.Count > 0)
+                // A failed response leaves the old list in place and only hides the overlay; an
+                // empty list, such as after the last device was deleted, empties the grid.
+                if (respnsCashDeviceLst != null && respnsCashDeviceLst.Success && respnsCashDeviceLst.Data != null)
                 {
                     // ID is a display row number starting at 1, assigned in server order; for 3
                     // rows it is 1, 2, 3 and has no link to RID.
@@ -371,8 +371,9 @@ namespace ProjectBalance31
 
         private void CashDeviceUpdate()
         {
-            // The selected row is copied before validation, so this path needs DataGridSelectIndex
-            // > -1; the form values then override the copied fields.
+            // The selected row is copied before validation, so without a selected row nothing
+            // happens, as with delete; the form values then override the copied fields.
+            if (EntryPoint.vmCashDevice.DataGridSelectIndex < 0) { return; }
             RequestCashDeviceUpdate request = CopyHelper.CopyEx<RequestCashDeviceUpdate, CashDevice>(
                 EntryPoint.vmCashDevice.CashDeviceLst[EntryPoint.vmCashDevice.DataGridSelectIndex]);
 

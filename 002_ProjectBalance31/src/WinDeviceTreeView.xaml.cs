@@ -25,7 +25,7 @@ namespace ProjectBalance31
 
         #region ==============     Window Drag | Animation    ==============
 
-        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) { this.DragMove(); }
+        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) { if (e.ChangedButton == MouseButton.Left) this.DragMove(); }
 
         #endregion
 
@@ -147,11 +147,12 @@ namespace ProjectBalance31
             if (devSource != null && devSource.Count > 0)
             {
                 // Devices are ordered by RID and each gets the first company whose CorpKey
-                // matches; a device with no matching company fails at CorpInfo[0], and a null
-                // company list fails at the Where.
+                // matches; a device with no matching company, or with no company list at all, is
+                // left out.
                 foreach (DeviceItemWithCorpInfo dev in devSource.OrderBy(o => o.RID).ToList<DeviceItemWithCorpInfo>())
                 {
-                    List<CorpItem> CorpInfo = corpSource.Where(o => o.CorpKey == dev.CorpKey).ToList<CorpItem>();
+                    List<CorpItem> CorpInfo = corpSource == null ? new List<CorpItem>() : corpSource.Where(o => o.CorpKey == dev.CorpKey).ToList<CorpItem>();
+                    if (CorpInfo.Count == 0) continue;
 
                     finalSource.Add(new DeviceTreeViewModel()
                     {

@@ -66,7 +66,8 @@ namespace ProjectBalance31
         /// <param name="e"></param>
         private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         #region 界面事件

@@ -61,7 +61,8 @@ namespace ProjectBalance31
         /// <param name="e"></param>
         private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         #region 界面事件
@@ -115,17 +116,20 @@ namespace ProjectBalance31
 
             var reportName = _source[lvFiles.SelectedIndex].Ext;
 
-            // Load runs outside the try, so a missing or broken file still throws.
-            this.report.Load(reportName);
+            // A missing or broken file, or a report that fails to prepare, is reported to the user.
             try
             {
+                this.report.Load(reportName);
                 // Data is registered again after each load, because Load replaces the report's
                 // data dictionary.
                 this.report.RegisterData(_dt, DataTableName);
                 this.report.Prepare();
                 this.report.ShowPrepared();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void BtnPrint_Click(object sender, RoutedEventArgs e)

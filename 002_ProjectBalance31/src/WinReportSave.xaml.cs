@@ -33,7 +33,8 @@ namespace ProjectBalance31
         /// <param name="e"></param>
         private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         #region 界面事件
@@ -43,11 +44,16 @@ namespace ProjectBalance31
         }
         private void BtnSave_Click(object sender, RoutedEventArgs e)
         {
-            // Empty or whitespace names are refused, but other characters are not checked before
-            // building the path.
+            // Empty or whitespace names are refused, and so are names with characters a file name
+            // cannot hold, such as a folder separator, so the report stays in its folder.
             if (string.IsNullOrWhiteSpace(txNewName.Text))
             {
                 MessageBox.Show("文件名不得为空!");
+                return;
+            }
+            if (txNewName.Text.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0)
+            {
+                MessageBox.Show("文件名不合法!");
                 return;
             }
 

@@ -22,7 +22,7 @@ namespace ProjectBalance31
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) => this.DragMove();
+        private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e) { if (e.ChangedButton == MouseButton.Left) this.DragMove(); }
 
         /// <summary>
         /// Binds to the shared view model, which the caller must have filled before opening the

@@ -45,6 +45,16 @@ namespace ProjectBalance31
             }
         }
 
+        /// <summary>
+        /// Closing the window releases the broker connection, so reopening does not leave a second
+        /// client with the same id.
+        /// </summary>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            if (client != null)
+                client.Dispose();
+        }
+
         private void Client_OnConnectionLost(object sender)
         {
         }

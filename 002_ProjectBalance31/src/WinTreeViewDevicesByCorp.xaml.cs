@@ -23,7 +23,8 @@ namespace ProjectBalance31
 
         private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         private void ModernWindow_Loaded(object sender, RoutedEventArgs e)
@@ -127,9 +128,10 @@ namespace ProjectBalance31
                     // A device counts as bound when its Device_Info already appears in
                     // CashDeviceLst.
                     bool tmpIsBind = EntryPoint.vmCashDevice.CashDeviceLst.Any(o => o.Device_Info == dev.Device_Info);
-                    // Each device must have a matching company. With no match, tmpCorp[0] throws,
-                    // and a null corpSource with devices present throws too.
-                    var tmpCorp = corpSource.Where(o => o.CorpKey == dev.CorpKey).ToList();
+                    // A device with no matching company, or with no company list at all, is left
+                    // out.
+                    var tmpCorp = corpSource == null ? new List<CorpItem>() : corpSource.Where(o => o.CorpKey == dev.CorpKey).ToList();
+                    if (tmpCorp.Count == 0) continue;
 
                     rtn.Add(new DeviceTreeViewModel()
                     {

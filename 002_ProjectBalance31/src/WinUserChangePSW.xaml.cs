@@ -20,7 +20,8 @@ namespace ProjectBalance31
 
         private void WinTitle_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                this.DragMove();
         }
 
         private void ModernWindow_Loaded(object sender, RoutedEventArgs e)

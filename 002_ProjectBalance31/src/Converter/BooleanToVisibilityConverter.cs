@@ -76,9 +76,8 @@ namespace ProjectBalance31.Converter
 			bool flag = value is Visibility && (Visibility)value == Visibility.Visible;
             if (parameter != null)
             {
-                // Here the parameter is cast to bool, not parsed, so a string parameter that works
-                // in Convert throws in ConvertBack.
-                if ((bool)parameter)
+                // Read as in Convert: the string "True" from XAML, or a bool, inverts the result.
+                if (System.Convert.ToBoolean(parameter))
                 {
                     flag = !flag;
                 }

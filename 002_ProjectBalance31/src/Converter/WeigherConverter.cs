@@ -19,9 +19,9 @@ namespace ProjectBalance31.Converter
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             string r = (string)value;
-            // TryParse writes 0 on failure, so text that fails to parse becomes 0, not NaN.
+            // Text that fails to parse leaves the source weight as it is.
             float result = float.NaN;
-            float.TryParse(r, out result);
+            if (!float.TryParse(r, out result)) return Binding.DoNothing;
 
             return result;
         }

@@ -115,8 +115,12 @@ namespace ProjectBalance31.CustomCtrl
 		protected override void AddChild(object value)
 		{
 			// Each item goes to the currently shortest column, which keeps columns balanced. With
-			// no columns built yet, FirstOrDefault yields null.
+			// no columns built yet the item is left to InitPanel, which fills them once loaded.
 			ItemsControl itemsControl = itemsContorls.OrderBy((ItemsControl t) => t.ActualHeight).FirstOrDefault();
+			if (itemsControl == null)
+			{
+				return;
+			}
 			itemsControl.Items.Add(value);
 			// Measures the column at once so ActualHeight is current for the next item placed.
 			itemsControl.UpdateLayout();
@@ -124,8 +128,13 @@ namespace ProjectBalance31.CustomCtrl
 
 		protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 		{
-			// Only Add and Remove are mirrored into the columns; Reset, Replace and Move leave the
-			// columns as they are.
+			// Add and Remove are mirrored into the columns, and Reset (a new items source or a
+			// cleared list) rebuilds them; Replace and Move leave the columns as they are.
+			if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+			{
+				InitPanel();
+				return;
+			}
 			if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add || e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
 			{
 				System.Collections.IList changedItems = e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add ? e.NewItems : e.OldItems;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -143,6 +144,8 @@ namespace ProjectBalance31.Views
                 // ContentType 0 means customer and 1 means product. The flag above is true for
                 // customer, so it maps the other way round.
                 EntryPoint.vmDeviceIniFile.ContentType = ContentType == true ? 0 : 1;
+                // The headers and the export titles follow the file's layout.
+                UpdateHeader();
                 if (EntryPoint.vmDeviceIniFile.IniData == null)
                 {
                     EntryPoint.vmDeviceIniFile.IniData = new System.Collections.ObjectModel.ObservableCollection<DeviceIniItem>();
@@ -192,6 +195,7 @@ namespace ProjectBalance31.Views
             {
                 // A spreadsheet is always loaded as a product list, whatever its rows contain.
                 EntryPoint.vmDeviceIniFile.ContentType = 1;
+                UpdateHeader();
                 if (EntryPoint.vmDeviceIniFile.IniData==null)
                 {
                     EntryPoint.vmDeviceIniFile.IniData = new System.Collections.ObjectModel.ObservableCollection<DeviceIniItem>();
@@ -211,10 +215,12 @@ namespace ProjectBalance31.Views
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         var info = new DeviceIniItem();
-                        // The index comes from column 0 and must be an integer, or Int32.Parse
-                        // throws. It is kept as given, so a sheet numbered 1, 2, 5 exports
-                        // sections product1, product2 and product5.
-                        info.itemIndex = Int32.Parse(dt.Rows[i].ItemArray[0].ToString());
+                        // The index comes from column 0; a row whose first cell is blank or not an
+                        // integer is skipped. It is kept as given, so a sheet numbered 1, 2, 5
+                        // exports sections product1, product2 and product5.
+                        int itemIndex;
+                        if (!Int32.TryParse(dt.Rows[i].ItemArray[0].ToString(), out itemIndex)) continue;
+                        info.itemIndex = itemIndex;
                         info.itemTitle_Show = titShowProduct + info.itemIndex.ToString();
                         info.code = dt.Rows[i].ItemArray[1].ToString();
                         info.name_Show = dt.Rows[i].ItemArray[2].ToString();
@@ -388,9 +394,9 @@ namespace ProjectBalance31.Views
                 }
                 else
                 {
-                    // The new row is numbered Count + 1. Rows are only ever removed from the end,
-                    // so the numbers stay 1..n without gaps.
-                    EntryPoint.vmDeviceIniFile.IniData.Add(new DeviceIniItem() { itemIndex = EntryPoint.vmDeviceIniFile.IniData.Count + 1 });
+                    // The new row is numbered one past the highest index, since a loaded sheet may
+                    // leave gaps such as 1, 2, 5.
+                    EntryPoint.vmDeviceIniFile.IniData.Add(new DeviceIniItem() { itemIndex = EntryPoint.vmDeviceIniFile.IniData.Count == 0 ? 1 : EntryPoint.vmDeviceIniFile.IniData.Max(o => o.itemIndex) + 1 });
                 }
                 // The title is set afterwards because it depends on the itemIndex just assigned to
                 // the last row.
@@ -561,8 +567,9 @@ namespace ProjectBalance31.Views
 
                 MessageBox.Show(string.Format(App.Current.Resources["msg_winDeviceIniEdit_ExportOK"].ToString(), Environment.NewLine) + iniFileHelper.GetPath());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(App.Current.Resources["msg_winDeviceIniEdit_SaveFail"].ToString() + Environment.NewLine + ex.Message);
             }
         }
 

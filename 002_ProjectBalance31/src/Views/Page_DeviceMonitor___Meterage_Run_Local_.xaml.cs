@@ -129,8 +129,15 @@ namespace ProjectBalance31.Views
         /// </summary>
         private void UpdateDeviceShow_SyncLocal()
         {
-            // Only page 1 with 20 items per page is requested. No further pages are fetched here.
+            // Pages of 20 items are requested from page 1 on until a page comes back short, so every
+            // device is listed.
             RespnsSyncLocalItems<List<DeviceInfoLocal>> devResLocal = EntryPoint.serverHelper.PostGetSyncLocalItems(new RequestWithPage { SQL = string.Empty, PageNumber = 1, PageSize = 20 }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "YOUR_SERVER_KEY");
+            for (int page = 2; devResLocal != null && devResLocal.Data != null && devResLocal.Data.Count == (page - 1) * 20; page++)
+            {
+                RespnsSyncLocalItems<List<DeviceInfoLocal>> nextPage = EntryPoint.serverHelper.PostGetSyncLocalItems(new RequestWithPage { SQL = string.Empty, PageNumber = page, PageSize = 20 }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "YOUR_SERVER_KEY");
+                if (nextPage == null || nextPage.Data == null) break;
+                devResLocal.Data.AddRange(nextPage.Data);
+            }
             if (devResLocal != null && devResLocal.Data != null && devResLocal.Data.Count > 0)
             {
                 lst_deviceList.Dispatcher.Invoke(new Action(() =>

@@ -34,9 +34,14 @@ namespace ProjectBalance31.Views
             EntryPoint.vmDeviceSetting.TabSyncAll[1].funcName = Application.Current.Resources["deviceSettingMenu_SyncMeterage"].ToString();
             EntryPoint.vmDeviceSetting.TabSyncAll[2].funcName = Application.Current.Resources["deviceSettingMenu_SyncRun"].ToString();
 
-            EntryPoint.vmDeviceSetting.CurrentDeviceInfo.Device_Info = Application.Current.Resources["ShowSyncParamDefault"].ToString();
-            EntryPoint.vmDeviceSetting.CurrentDeviceInfo.A31Version = Application.Current.Resources["ShowSyncParamDefault"].ToString();
-            EntryPoint.vmDeviceSetting.CurrentDeviceInfo.A31Description = Application.Current.Resources["ShowSyncParamDefault"].ToString();
+            // Only the placeholder shown before any device is loaded is relabelled; a loaded device
+            // (it has an RID) keeps its id, which SyncLocal shares.
+            if (string.IsNullOrEmpty(EntryPoint.vmDeviceSetting.CurrentDeviceInfo.RID))
+            {
+                EntryPoint.vmDeviceSetting.CurrentDeviceInfo.Device_Info = Application.Current.Resources["ShowSyncParamDefault"].ToString();
+                EntryPoint.vmDeviceSetting.CurrentDeviceInfo.A31Version = Application.Current.Resources["ShowSyncParamDefault"].ToString();
+                EntryPoint.vmDeviceSetting.CurrentDeviceInfo.A31Description = Application.Current.Resources["ShowSyncParamDefault"].ToString();
+            }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

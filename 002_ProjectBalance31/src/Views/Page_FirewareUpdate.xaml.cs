@@ -59,7 +59,23 @@ namespace ProjectBalance31.Views
             Thread thread = new Thread(new ThreadStart(() =>
             {
                 int packageCount = 0;
-                byte[] fileArray = File.ReadAllBytes(EntryPoint.vmFirewareUpdate.FilePath);
+                byte[] fileArray;
+                try
+                {
+                    fileArray = File.ReadAllBytes(EntryPoint.vmFirewareUpdate.FilePath);
+                }
+                catch (Exception ex)
+                {
+                    // A file that was moved, deleted or locked since it was chosen ends the upload
+                    // with a log line, and the overlay is hidden.
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        EntryPoint.vmFirewareUpdate.LogCollection.Add(new LogEntity { Dt = DateTime.Now, Log = Application.Current.Resources["msg_FwUpload_FileUploadFail"].ToString() + " " + ex.Message });
+                        this.uiWaitingRing.IsActive = false;
+                        this.uiWaitingGrid.Visibility = System.Windows.Visibility.Collapsed;
+                    }));
+                    return;
+                }
                 // The MD5 covers the whole file and goes with every piece. The finish request
                 // sends it empty.
                 string fileMD5 = EnDecrypt.EncryptMD5(fileArray);

@@ -60,6 +60,12 @@ namespace ProjectBalance31.Views
                 MessageBox.Show(Application.Current.Resources["msg_ManageCorp_NewCorpNameCn_Empty"].ToString());
                 return;
             }
+            // The new company goes under the selected one, so a company must be selected.
+            if (EntryPoint.vmManageCorp.CorpSelected == null)
+            {
+                MessageBox.Show(Application.Current.Resources["msg_ManageDevice_CorpSeleceNull"].ToString());
+                return;
+            }
 
             // The overlay covers the page while the request runs, blocking further clicks until
             // the dispatcher callback hides it.

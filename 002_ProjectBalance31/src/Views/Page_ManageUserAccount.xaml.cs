@@ -281,11 +281,13 @@ namespace ProjectBalance31.Views
             //根据用户数据从商家数据中获取父级数据
             if (userSource != null && userSource.Count > 0)
             {
-                // Sorting by RID gives users a stable order in the tree.
+                // Sorting by RID gives users a stable order in the tree. A user whose company is
+                // not in the company list, or with no company list at all, is left out.
                 userSource = userSource.OrderBy(o => o.RID).ToList();
                 foreach (var user in userSource)
                 {
-                    var corp = corpSource.Where(o => o.CorpKey == user.CorpKey).ToList();
+                    var corp = corpSource == null ? new List<CorpItem>() : corpSource.Where(o => o.CorpKey == user.CorpKey).ToList();
+                    if (corp.Count == 0) continue;
 
                     // CorpRID is written onto the source user before it is copied, so the copied
                     // Account carries the corp link.

@@ -40,9 +40,9 @@ namespace ProjectBalance31.Views
 
         private void UserControl_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            // The list is refreshed every time the control becomes visible, with no permission
-            // check, unlike the refresh button.
-            if (Visibility == Visibility.Visible)
+            // The list is refreshed every time the control becomes visible, including when a
+            // parent is shown again, with no permission check, unlike the refresh button.
+            if (IsVisible)
             {
                 UpdateList();
             }
@@ -156,14 +156,21 @@ namespace ProjectBalance31.Views
             {
                 try
                 {
-                    // Only the first page of 20 accounts is requested. Rows beyond that appear
-                    // neither in the grid nor in PayAccountIDLst.
+                    // Pages of 20 accounts are requested from page 1 on until a page comes back
+                    // short, so every account reaches the grid and PayAccountIDLst.
                     var req = new RequestWithPage { SQL = string.Empty, PageNumber = 1, PageSize = 20 };
 
                     var res = EntryPoint.serverHelper.PostGetPayAccounts(
                         req, EntryPoint.AppSetting.FullServerUrl,
                         EntryPoint.AppSetting.Server_TimeOutSecond,
                         "!@#$%^&*(****************)");
+                    for (int page = 2; res != null && res.Data != null && res.Data.Count == (page - 1) * 20; page++)
+                    {
+                        var nextPage = EntryPoint.serverHelper.PostGetPayAccounts(new RequestWithPage { SQL = string.Empty, PageNumber = page, PageSize = 20 },
+                            EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
+                        if (nextPage == null || nextPage.Data == null) break;
+                        res.Data.AddRange(nextPage.Data);
+                    }
                     if (res != null && res.Success && res.Data != null)
                     {
                         int ll = res.Data.Count;
@@ -186,14 +193,30 @@ namespace ProjectBalance31.Views
                             EntryPoint.vmPayAccount.LstPayAccount = new ObservableCollection<PayAccount>(res.Data);
                         }));
                     }
+                    else
+                    {
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            uiWaitingRing.IsActive = false;
+                            uiWaitingGrid.Visibility = Visibility.Hidden;
+                        }));
+                    }
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        uiWaitingRing.IsActive = false;
+                        uiWaitingGrid.Visibility = Visibility.Hidden;
+                        MessageBox.Show(ex.Message);
+                    }));
+                }
             });
             thread.IsBackground = true;
             thread.Start();
 
-            // The overlay is shown after the worker starts. It is hidden again only on the
-            // dispatcher, once the server returns a successful result with data.
+            // The overlay is shown after the worker starts. The worker hides it again on the
+            // dispatcher whatever the result.
             uiWaitingGrid.Visibility = Visibility.Visible;
             uiWaitingRing.IsActive = true;
         }

@@ -438,7 +438,8 @@ namespace ProjectBalance31.Views
                         {
                             if (EntryPoint.vmRecordView.LstRecord.Any(o => o.RID == EntryPoint.vmRecordView.RecordEdit.RID))
                             {
-                                lvRecord.ScrollIntoView(EntryPoint.vmRecordView.RecordEdit);
+                                // The edited record is a copy, so the grid scrolls to its row in the new list.
+                                lvRecord.ScrollIntoView(EntryPoint.vmRecordView.LstRecord.First(o => o.RID == EntryPoint.vmRecordView.RecordEdit.RID));
                                 EntryPoint.vmRecordView.RecordSelectedIndex = EntryPoint.vmRecordView.LstRecord.IndexOf(EntryPoint.vmRecordView.LstRecord.Where(o => o.RID == EntryPoint.vmRecordView.RecordEdit.RID).First());                                
                             }
                         }

@@ -23,9 +23,12 @@ namespace ProjectBalance31.Views
             var fileName = Environment.CurrentDirectory + @"\ThirdPartyTool\" + EntryPoint.ThridToolName;
             if (File.Exists(fileName))
             {
-                Process p = new Process();
-                p.StartInfo.FileName = fileName;
-                p.Start();
+                // Disposing releases this process object's handle; the started tool keeps running.
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = fileName;
+                    p.Start();
+                }
             }
             else
             { 
