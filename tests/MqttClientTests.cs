@@ -44,7 +44,7 @@ namespace ProjectBalance31.Tests
                     var lost = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
                     client.OnMessageArrived += (sender, topic, message) => arrived.TrySetResult(Tuple.Create(topic, message));
                     client.OnConnectionLost += sender => lost.TrySetResult(true);
-                    Assert.Equal(ConnectError.CONNECTION_ACCEPTED, client.Connect(new ConnectOption
+                    Assert.Equal(ConnectError.ConnectionAccepted, client.Connect(new ConnectOption
                     {
                         KeepAliveInterval = 5,
                         ConnectTimeout = 5,

@@ -11,7 +11,6 @@ namespace CommonUtility
         /// Server accepted the connection
         /// </summary>
         ConnectionAccepted = 0,
-        CONNECTION_ACCEPTED = ConnectionAccepted,
 
         /// <summary>
         /// The server does not support the level of the MQTT protocol 

@@ -37,7 +37,7 @@ namespace ProjectBalance31
                 Password = "<password>",
                 RetryInterval = 5,
                 CleanSession = true
-            }) == ConnectError.CONNECTION_ACCEPTED)
+            }) == ConnectError.ConnectionAccepted)
             {
                 // Subscribes only when the broker accepted the connection; "#" matches every
                 // subtopic, including the one Button_Click publishes to.
