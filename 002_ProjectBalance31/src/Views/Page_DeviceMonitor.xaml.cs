@@ -160,9 +160,9 @@ namespace ProjectBalance31.Views
                                 device.StateCode = devResLocal.Data[i].StateCode;
                                 // Each flag tests a single bit. For example, StateCode 161 = 128 +
                                 // 32 + 1 sets all three flags.
-                                device.StableFlag_StateCode = (device.StateCode & 1) == 1;
-                                device.LowBatteryFlag_StateCode = (device.StateCode & 32) == 32;
-                                device.CalSwitchFlag_StateCode = (device.StateCode & 128) == 128;
+                                device.StableFlag_StateCode = (device.StateCode & EntryPoint.bit0_Stable) == EntryPoint.bit0_Stable;
+                                device.LowBatteryFlag_StateCode = (device.StateCode & EntryPoint.bit5_LowBatteryFlag) == EntryPoint.bit5_LowBatteryFlag;
+                                device.CalSwitchFlag_StateCode = (device.StateCode & EntryPoint.bit7_NotCalibration) == EntryPoint.bit7_NotCalibration;
                                 device.IsOnline = devResLocal.Data[i].IsOnline;
                                 device.NetWeight = devResLocal.Data[i].NetWeight;
                                 // The format depends on the cal switch bit. When it is set, the
@@ -200,9 +200,9 @@ namespace ProjectBalance31.Views
                                     NetWeight = devResLocal.Data[i].NetWeight,
                                     NetWeightString = devResLocal.Data[i].NetWeight.ToString(),
                                     StateCode = devResLocal.Data[i].StateCode,
-                                    StableFlag_StateCode = (devResLocal.Data[i].StateCode & 1) == 1,
-                                    LowBatteryFlag_StateCode = (devResLocal.Data[i].StateCode & 32) == 32,
-                                    CalSwitchFlag_StateCode = (devResLocal.Data[i].StateCode & 128) == 128,
+                                    StableFlag_StateCode = (devResLocal.Data[i].StateCode & EntryPoint.bit0_Stable) == EntryPoint.bit0_Stable,
+                                    LowBatteryFlag_StateCode = (devResLocal.Data[i].StateCode & EntryPoint.bit5_LowBatteryFlag) == EntryPoint.bit5_LowBatteryFlag,
+                                    CalSwitchFlag_StateCode = (devResLocal.Data[i].StateCode & EntryPoint.bit7_NotCalibration) == EntryPoint.bit7_NotCalibration,
                                     IsOnline = devResLocal.Data[i].IsOnline,
                                     Unit = -1,
                                     CorpKey = devResLocal.Data[i].CorpKey,
@@ -566,8 +566,7 @@ namespace ProjectBalance31.Views
         {
             // Search runs only on the Return key.
             if (e.Key != Key.Return) { return; }
-            string device_info = txDeviceInfo.Text.Trim();
-            DeviceLocate(device_info);
+            DeviceLocate(txDeviceInfo.Text.Trim());
         }
         private void TxDeviceInfo_GotFocus(object sender, RoutedEventArgs e)
         {

@@ -203,8 +203,7 @@ namespace ProjectBalance31.Views
             if (e.Key != Key.Return)
                 return;
 
-            string tmpDeviceInfo = txDeviceInfo.Text.Trim();
-            GetDeviceByDeviceInfo(tmpDeviceInfo);
+            GetDeviceByDeviceInfo(txDeviceInfo.Text.Trim());
         }
 
         private void TxDeviceInfo_GotFocus(object sender, RoutedEventArgs e)
@@ -233,7 +232,7 @@ namespace ProjectBalance31.Views
                         EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
 
                 bool isGoOn = false;
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     if (devResLocal == null)
                     {
@@ -254,14 +253,14 @@ namespace ProjectBalance31.Views
                     }
                     else
                         MessageBox.Show(devResLocal.Message);
-                }));
+                });
 
                 if (isGoOn)
                 {
                     EntryPoint.vmDeviceSetting.SyncLocal = devResLocal.Data[0];
 
                     RespnsBase<List<DeviceInfoMeterage>> devResMeterage = EntryPoint.serverHelper.PostGetSyncMeterageItems(new RequestSQLBase { SQL = string.Format("t.Device_Info='{0}'", EscapeSqlText(_deviceInfo)) }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                    this.Dispatcher.Invoke((Action)(() =>
+                    this.Dispatcher.Invoke(() =>
                     {
                         if (devResMeterage == null || devResMeterage.Data == null || devResMeterage.Data.Count < 1)
                         {
@@ -271,10 +270,10 @@ namespace ProjectBalance31.Views
                         {
                             EntryPoint.vmDeviceSetting.SyncMeterage = devResMeterage.Data[0];
                         }
-                    }));
+                    });
 
                     RespnsBase<List<DeviceInfoRun>> devResRun = EntryPoint.serverHelper.PostGetSyncRunItems(new RequestSQLBase { SQL = string.Format("t.Device_Info='{0}'", EscapeSqlText(_deviceInfo)) }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                    this.Dispatcher.Invoke((Action)(() =>
+                    this.Dispatcher.Invoke(() =>
                     {
                         if (devResRun == null || devResRun.Data == null || devResRun.Data.Count < 1)
                         {
@@ -284,14 +283,14 @@ namespace ProjectBalance31.Views
                         {
                             EntryPoint.vmDeviceSetting.SyncRun = devResRun.Data[0];
                         }
-                    }));
+                    });
                 }
 
-                this.Dispatcher.Invoke((Action)(() =>
+                this.Dispatcher.Invoke(() =>
                 {
                     this.uiWaitingRing.IsActive = false;
                     this.uiWaitingGrid.Visibility = System.Windows.Visibility.Collapsed;
-                }));
+                });
             });
             t3.IsBackground = true;
             t3.Start();
@@ -325,7 +324,7 @@ namespace ProjectBalance31.Views
                     Thread t1 = new Thread(() =>
                     {
                         RespnsSyncLocalItems<List<DeviceInfoLocal>> devResLocal = EntryPoint.serverHelper.PostGetSyncLocalItems(new RequestWithPage { SQL = string.Format("t.Device_Info='{0}'", EscapeSqlText(_deviceInfo)), PageNumber = 1, PageSize = EntryPoint.AppSetting.Server_PageSize }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             btnRead.IsEnabled = true;
 
@@ -345,7 +344,7 @@ namespace ProjectBalance31.Views
                                 Dt = DateTime.Now,
                                 Log = string.Format(Application.Current.Resources["log_DeviceSetting_ReadOK_SyncLocal"].ToString(), _deviceInfo)
                             });
-                        }));
+                        });
                     });
                     t1.IsBackground = true;
                     t1.Start();
@@ -354,7 +353,7 @@ namespace ProjectBalance31.Views
                     Thread t2 = new Thread(() =>
                     {
                         RespnsBase<List<DeviceInfoMeterage>> devResMeterage = EntryPoint.serverHelper.PostGetSyncMeterageItems(new RequestSQLBase { SQL = string.Format("t.Device_Info='{0}'", EscapeSqlText(_deviceInfo)) }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             btnRead.IsEnabled = true;
 
@@ -374,7 +373,7 @@ namespace ProjectBalance31.Views
                                 Dt = DateTime.Now,
                                 Log = string.Format(Application.Current.Resources["log_DeviceSetting_ReadOK_SyncMeterage"].ToString(), _deviceInfo)
                             });
-                        }));
+                        });
                     });
                     t2.IsBackground = true;
                     t2.Start();
@@ -383,7 +382,7 @@ namespace ProjectBalance31.Views
                     Thread t3 = new Thread(() =>
                     {
                         RespnsBase<List<DeviceInfoRun>> devResRun = EntryPoint.serverHelper.PostGetSyncRunItems(new RequestSQLBase { SQL = string.Format("t.Device_Info='{0}'", EscapeSqlText(_deviceInfo)) }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             btnRead.IsEnabled = true;
 
@@ -403,7 +402,7 @@ namespace ProjectBalance31.Views
                                 Dt = DateTime.Now,
                                 Log = string.Format(Application.Current.Resources["log_DeviceSetting_ReadOK_SyncRun"].ToString(), _deviceInfo)
                             });
-                        }));
+                        });
                     });
                     t3.IsBackground = true;
                     t3.Start();
@@ -480,7 +479,7 @@ namespace ProjectBalance31.Views
                     {
                         RespnsBase<string> devResLocal = EntryPoint.serverHelper.PostSetSyncLocalItems(new RequestSetSyncLocal() { ExtendList = new List<DeviceInfoLocalSet>() { devWriteLocal } }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
 
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             btnWrite.IsEnabled = true;
 
@@ -499,7 +498,7 @@ namespace ProjectBalance31.Views
                                 Dt = DateTime.Now,
                                 Log = string.Format(Application.Current.Resources["log_DeviceSetting_WriteOK_SyncLocal"].ToString(), _deviceInfo)
                             });
-                        }));
+                        });
                     });
                     t1.IsBackground = true;
                     t1.Start();
@@ -549,7 +548,7 @@ namespace ProjectBalance31.Views
                     Thread t2 = new Thread(() =>
                     {
                         RespnsBase<string> devResMeterage = EntryPoint.serverHelper.PostSetSyncMeterageItems(new RequestSetSyncMeterage() { ExtendList = new List<DeviceInfoMeterageSet>() { devWriteMeterage } }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             btnWrite.IsEnabled = true;
 
@@ -568,7 +567,7 @@ namespace ProjectBalance31.Views
                                 Dt = DateTime.Now,
                                 Log = string.Format(Application.Current.Resources["log_DeviceSetting_WriteOK_SyncMeterage"].ToString(), _deviceInfo)
                             });
-                        }));
+                        });
                     });
                     t2.IsBackground = true;
                     t2.Start();
@@ -618,7 +617,7 @@ namespace ProjectBalance31.Views
                     Thread t3 = new Thread(() =>
                     {
                         RespnsBase<string> devResRun = EntryPoint.serverHelper.PostSetSyncRunItems(new RequestSetSyncRun() { ExtendList = new List<DeviceInfoRunSet>() { devWriteRun } }, EntryPoint.AppSetting.FullServerUrl, EntryPoint.AppSetting.Server_TimeOutSecond, "!@#$%^&*(****************)");
-                        this.Dispatcher.Invoke((Action)(() =>
+                        this.Dispatcher.Invoke(() =>
                         {
                             btnWrite.IsEnabled = true;
 
@@ -637,7 +636,7 @@ namespace ProjectBalance31.Views
                                 Dt = DateTime.Now,
                                 Log = string.Format(Application.Current.Resources["log_DeviceSetting_WriteOK_SyncRun"].ToString(), _deviceInfo)
                             });
-                        }));
+                        });
                     });
                     t3.IsBackground = true;
                     t3.Start();
