@@ -164,14 +164,14 @@ namespace ProjectBalance31
                 Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
             }
 
-            string v1 = config.GetAppSetting(galsaviaLvKey);
+            string galsaviaLvSetting = config.GetAppSetting(galsaviaLvKey);
             // Convert.ToBoolean accepts only "true" or "false", in any letter case. Any other
             // non-blank text throws here, before the window loop starts.
-            isGalsaviaLv = !string.IsNullOrWhiteSpace(v1) && Convert.ToBoolean(v1);
+            isGalsaviaLv = !string.IsNullOrWhiteSpace(galsaviaLvSetting) && Convert.ToBoolean(galsaviaLvSetting);
             // Without a setting the built-in tool name stays.
-            string v2 = config.GetAppSetting(thridToolNameKey);
-            if (!string.IsNullOrWhiteSpace(v2))
-                ThridToolName = v2;
+            string toolNameSetting = config.GetAppSetting(thridToolNameKey);
+            if (!string.IsNullOrWhiteSpace(toolNameSetting))
+                ThridToolName = toolNameSetting;
 
             // Settings must be loaded before ServerManager and the windows are built, since they
             // may read AppSetting.
@@ -277,9 +277,9 @@ namespace ProjectBalance31
         {
             try
             {
-                string v1 = JsonHelper.SerializeObject(AppSetting);
-                v1 = EnDecrypt.EncryptBase64(v1);
-                config.SaveAppSetting(appSetCfgKey, v1);
+                string configText = JsonHelper.SerializeObject(AppSetting);
+                configText = EnDecrypt.EncryptBase64(configText);
+                config.SaveAppSetting(appSetCfgKey, configText);
             }
             catch (System.Exception ex) 
             {

@@ -35,17 +35,16 @@ namespace ProjectBalance31.Converter
         {
             try
             {
-				bool flag = false;
+				bool visible = false;
                 // Any value that is neither bool nor bool? counts as false, and a null bool? also
                 // gives false.
                 if (value is bool)
                 {
-                    flag = (bool)value;
+                    visible = (bool)value;
                 }
                 else if (value is bool?)
                 {
-                    bool? nullable = (bool?)value;
-                    flag = nullable.GetValueOrDefault();
+                    visible = ((bool?)value).GetValueOrDefault();
                 }
                 if (parameter != null)
                 {
@@ -53,10 +52,10 @@ namespace ProjectBalance31.Converter
                     // is caught and gives Collapsed.
                     if (bool.Parse((string)parameter))
                     {
-                        flag = !flag;
+                        visible = !visible;
                     }
                 }
-                if (flag)
+                if (visible)
                     return Visibility.Visible;
                 else
                     return Visibility.Collapsed;
@@ -73,16 +72,16 @@ namespace ProjectBalance31.Converter
         public object InternalConvertBack(object value, Type targetType, object parameter)
         {
 			// Only Visible maps back to true; Hidden and Collapsed both give false.
-			bool flag = value is Visibility && (Visibility)value == Visibility.Visible;
+			bool visible = value is Visibility && (Visibility)value == Visibility.Visible;
             if (parameter != null)
             {
                 // Read as in Convert: the string "True" from XAML, or a bool, inverts the result.
                 if (System.Convert.ToBoolean(parameter))
                 {
-                    flag = !flag;
+                    visible = !visible;
                 }
             }
-            return flag;
+            return visible;
         }
 
         #endregion

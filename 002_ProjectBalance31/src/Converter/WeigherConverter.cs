@@ -18,10 +18,10 @@ namespace ProjectBalance31.Converter
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            string r = (string)value;
+            string text = (string)value;
             // Text that fails to parse leaves the source weight as it is.
             float result = float.NaN;
-            if (!float.TryParse(r, out result)) return Binding.DoNothing;
+            if (!float.TryParse(text, out result)) return Binding.DoNothing;
 
             return result;
         }

@@ -38,12 +38,12 @@ namespace ProjectBalance31.CustomCtrl
 		/// </summary>
 		private static void OnColumnsChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
 		{
-			int num = (int)e.NewValue;
-			if (num < 1)
+			int columns = (int)e.NewValue;
+			if (columns < 1)
 			{
 				throw new ArgumentOutOfRangeException("Columns");
 			}
-			(sender as WaterfallControl).Columns = num;
+			(sender as WaterfallControl).Columns = columns;
 			(sender as WaterfallControl).InitPanel();
 		}
 
@@ -86,22 +86,9 @@ namespace ProjectBalance31.CustomCtrl
 			}
 			if (ItemsSource != null)
 			{
-				System.Collections.IEnumerator enumerator = ItemsSource.GetEnumerator();
-				try
+				foreach (object value in ItemsSource)
 				{
-					while (enumerator.MoveNext())
-					{
-						object value = enumerator.Current;
-						AddChild(value);
-					}
-				}
-				finally
-				{
-					IDisposable disposable;
-					if ((disposable = (enumerator as IDisposable)) != null)
-					{
-						disposable.Dispose();
-					}
+					AddChild(value);
 				}
 			}
 		}
@@ -116,7 +103,7 @@ namespace ProjectBalance31.CustomCtrl
 		{
 			// Each item goes to the currently shortest column, which keeps columns balanced. With
 			// no columns built yet the item is left to InitPanel, which fills them once loaded.
-			ItemsControl itemsControl = itemsContorls.OrderBy((ItemsControl t) => t.ActualHeight).FirstOrDefault();
+			ItemsControl itemsControl = itemsContorls.OrderBy(t => t.ActualHeight).FirstOrDefault();
 			if (itemsControl == null)
 			{
 				return;
@@ -142,31 +129,18 @@ namespace ProjectBalance31.CustomCtrl
 				{
 					return;
 				}
-				System.Collections.IEnumerator enumerator = changedItems.GetEnumerator();
-				try
+				foreach (object value in changedItems)
 				{
-					while (enumerator.MoveNext())
+					if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
 					{
-						object value = enumerator.Current;
-						if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
-						{
-							AddChild(value);
-							continue;
-						}
-						// The owning column is not tracked, so the item is removed from every
-						// column.
-						foreach (ItemsControl itemsContorl in itemsContorls)
-						{
-							itemsContorl.Items.Remove(value);
-						}
+						AddChild(value);
+						continue;
 					}
-				}
-				finally
-				{
-					IDisposable disposable;
-					if ((disposable = (enumerator as IDisposable)) != null)
+					// The owning column is not tracked, so the item is removed from every
+					// column.
+					foreach (ItemsControl itemsContorl in itemsContorls)
 					{
-						disposable.Dispose();
+						itemsContorl.Items.Remove(value);
 					}
 				}
 			}

@@ -158,8 +158,8 @@ namespace ProjectBalance31.ViewModels
                 ShowAllDeviceInfosAvailable = EntryPoint.vmDeviceMonitor.DeviceCollection.Where(o => o.Show).Select(p => p.Device_Info).ToList();
                 return;
             }
-            var l = EntryPoint.vmDeviceMonitor.DeviceCollection.Where(o => o.Show).Select(p => p.Device_Info).ToList();
-            if (l.Contains(StrDeviceInfo))
+            var shownDeviceInfos = EntryPoint.vmDeviceMonitor.DeviceCollection.Where(o => o.Show).Select(p => p.Device_Info).ToList();
+            if (shownDeviceInfos.Contains(StrDeviceInfo))
             {
                 //不处理
             }
@@ -168,8 +168,8 @@ namespace ProjectBalance31.ViewModels
 
                 // For partial input, this is a substring test that ignores case, so "ab"
                 // matches "XAB1". When nothing matches, the result is an empty list, not null.
-                var d = l.Where(x => x.ToLowerInvariant().Contains(StrDeviceInfo.ToLowerInvariant()));
-                ShowAllDeviceInfosAvailable = d != null ? d.ToList() : new List<string>();
+                var matches = shownDeviceInfos.Where(x => x.ToLowerInvariant().Contains(StrDeviceInfo.ToLowerInvariant()));
+                ShowAllDeviceInfosAvailable = matches != null ? matches.ToList() : new List<string>();
                 return;
             }
             // Reached only on an exact match. A list that holds just the typed text is left as it

@@ -201,9 +201,9 @@ namespace ProjectBalance31.ViewModels
             else
             {
                 //模糊查询
-                var d = EntryPoint.vmRoot.DeviceInfoLst.Where(x => x.ToLowerInvariant().Contains(StrDeviceInfo.ToLowerInvariant()));
+                var matches = EntryPoint.vmRoot.DeviceInfoLst.Where(x => x.ToLowerInvariant().Contains(StrDeviceInfo.ToLowerInvariant()));
 
-                ShowAllDeviceInfosAvailable = d != null ? d.ToList() : new List<string>();
+                ShowAllDeviceInfosAvailable = matches != null ? matches.ToList() : new List<string>();
                 return;
             }
             //如果只匹配到一个，不做提示
