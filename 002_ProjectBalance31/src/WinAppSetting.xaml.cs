@@ -20,8 +20,7 @@ namespace ProjectBalance31
     {
         /// <summary>
         /// Maps a language code taken from a resource file name to the name shown in the list.
-        /// LanguageInit indexes it directly, so a file whose code is not a key here throws
-        /// KeyNotFoundException.
+        /// LanguageInit shows a code that is not a key here as the code itself.
         /// </summary>
         Dictionary<string, string> _langShow = new Dictionary<string, string>();
         public WinAppSetting()
@@ -110,7 +109,7 @@ namespace ProjectBalance31
                     // "StringResource.xaml" gives an empty string, which the next line treats as
                     // en-US.
                     string tmp = new FileInfo(files[i]).Name.Replace("xaml", string.Empty).Replace("StringResource", string.Empty).Replace(".", string.Empty);
-                    string langName = string.IsNullOrWhiteSpace(tmp) ? "en-US" : tmp;
+                    string langName = string.IsNullOrWhiteSpace(tmp) ? EntryPoint.EnglishCode : tmp;
                     // A language with no display name here is shown by its code.
                     EntryPoint.vmAppSetting.Languages.Add(new LanguageInfo() { Code = langName , UIName = _langShow.ContainsKey(langName) ? _langShow[langName] : langName, FilePath=files[i]});
                     // Works as the list index only because each file adds exactly one entry, in
@@ -124,8 +123,8 @@ namespace ProjectBalance31
         private void DictLangInit()
         {
             _langShow.Clear();
-            _langShow.Add("en-US", "English");
-            _langShow.Add("zh-CN", "中文(简体)");
+            _langShow.Add(EntryPoint.EnglishCode, "English");
+            _langShow.Add(EntryPoint.SimplifiedChineseCode, "中文(简体)");
         }
 
     }

@@ -93,9 +93,7 @@ namespace ProjectBalance31
             // without its own check.
             if (EntryPoint.vmCashDevice.DataGridSelectIndex > -1)
             {
-                MessageBoxResult mbr_1 = MessageBox.Show("是否确认删除？", "警告", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-
-                if (mbr_1 == MessageBoxResult.Yes)
+                if (MessageBox.Show("是否确认删除？", "警告", MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
                 {
                     CashDeviceDelete();
                 }
@@ -312,8 +310,8 @@ namespace ProjectBalance31
             EntryPoint.vmCashDevice.IsDoingChoose = true;
 
             //打开设备树形图
-            WinTreeViewDevicesByCorp win1 = new WinTreeViewDevicesByCorp();
-            win1.ShowDialog();
+            WinTreeViewDevicesByCorp win = new WinTreeViewDevicesByCorp();
+            win.ShowDialog();
 
             EntryPoint.vmCashDevice.IsDoingChoose = false;
         }

@@ -187,15 +187,15 @@ namespace ProjectBalance31
             // order from GetFinalSource decides which one wins when there are several.
             List<string> allRID = source.Select(p => p.RID).ToList();
 
-            DeviceTreeViewModel child = source.Any(o => !allRID.Contains(o.ParentRID)) ?
+            DeviceTreeViewModel root = source.Any(o => !allRID.Contains(o.ParentRID)) ?
                 source.First(o => !allRID.Contains(o.ParentRID)) : null;
 
-            if (child == null) { return null; }
+            if (root == null) { return null; }
 
-            child.Nodes = new System.Collections.ObjectModel.ObservableCollection<DeviceTreeViewModel>();
-            nodes.Add(child);
+            root.Nodes = new System.Collections.ObjectModel.ObservableCollection<DeviceTreeViewModel>();
+            nodes.Add(root);
 
-            return child.RID;
+            return root.RID;
         }
 
         private void AddTreeViewItem(string ParentRID, List<DeviceTreeViewModel> source, System.Collections.ObjectModel.ObservableCollection<DeviceTreeViewModel> nodes)

@@ -13,7 +13,6 @@ using CommonUtility;
 
 using Entity;
 
-using FastReport;
 using System.Windows.Forms.Integration;
 using FastReport.Design.StandardDesigner;
 
@@ -80,7 +79,7 @@ namespace ProjectBalance31
             // An empty language code or "en-US" uses the built-in English strings; any other code
             // needs a matching .frl file in the locale folder.
             if (string.IsNullOrWhiteSpace(EntryPoint.CurrentLanguage.Code)
-                || EntryPoint.CurrentLanguage.Code == "en-US")
+                || EntryPoint.CurrentLanguage.Code == EntryPoint.EnglishCode)
                 Res.LoadEnglishLocale();
             else
                 Res.LoadLocale(Res.LocaleFolder + "\\" + EntryPoint.CurrentLanguage.Code + ".frl");

@@ -72,7 +72,7 @@ namespace ProjectBalance31
             // Uses the same locale rules as the designer window.
             Res.LocaleFolder = Environment.CurrentDirectory + "\\I18R\\Report";
             if (string.IsNullOrWhiteSpace(EntryPoint.CurrentLanguage.Code)
-                || EntryPoint.CurrentLanguage.Code == "en-US")
+                || EntryPoint.CurrentLanguage.Code == EntryPoint.EnglishCode)
                 Res.LoadEnglishLocale();
             else
                 Res.LoadLocale(Res.LocaleFolder + "\\" + EntryPoint.CurrentLanguage.Code + ".frl");
@@ -90,9 +90,9 @@ namespace ProjectBalance31
             var files = System.IO.Directory.GetFiles(_currentPath, "*.frx");
             if (files != null && files.Length > 0)
             {
-                for (int i = files.Length, j = 0; j < i; j++)
+                for (int i = 0, j = files.Length; i < j; i++)
                 {
-                    var finfo = new System.IO.FileInfo(files[j]);
+                    var finfo = new System.IO.FileInfo(files[i]);
 
                     _source.Add(new LogEntity()
                     {

@@ -64,9 +64,9 @@ namespace ProjectBalance31
             var files = System.IO.Directory.GetFiles(_path, "*.frx");
             if (files != null && files.Length > 0)
             {
-                for (int i = files.Length, j = 0; j < i; j++)
+                for (int i = 0, j = files.Length; i < j; i++)
                 {
-                    var finfo = new System.IO.FileInfo(files[j]);
+                    var finfo = new System.IO.FileInfo(files[i]);
 
                     _source.Add(new LogEntity()
                     {

@@ -59,13 +59,13 @@ namespace ProjectBalance31
                     EntryPoint.vmCashDevice.DeviceSelected = null;
                     EntryPoint.vmCashDevice.DeviceLst.Clear();
 
-                    string parentRK = AddTreeViewRoot(tmpLst, EntryPoint.vmCashDevice.DeviceLst);
+                    string rootRID = AddTreeViewRoot(tmpLst, EntryPoint.vmCashDevice.DeviceLst);
 
                     // With no root found the tree stays empty, and the waiting overlay is still
                     // hidden below.
                     if (EntryPoint.vmCashDevice.DeviceLst.Count > 0)
                     {
-                        AddTreeViewItem(parentRK, tmpLst, EntryPoint.vmCashDevice.DeviceLst[0].Nodes);
+                        AddTreeViewItem(rootRID, tmpLst, EntryPoint.vmCashDevice.DeviceLst[0].Nodes);
                     }
 
                     uiSubWaitingRing.IsActive = false;

@@ -112,14 +112,14 @@ namespace ProjectBalance31.Views
                 return;
             }
 
-            var fileType = new FileInfo(filePath);
+            var fileInfo = new FileInfo(filePath);
             // The extension check ignores case. Any extension other than .ini is read as a
             // spreadsheet.
-            if (fileType.Extension.ToLower()==".ini")
+            if (fileInfo.Extension.ToLower()==".ini")
             {
                 EntryPoint.vmDeviceIniFile.FilePathLoad = openFileDlg.FileName;
                 string strFile = File.ReadAllText(openFileDlg.FileName);
-                bool ContentType = true;
+                bool isCustomer = true;
                 int i = 0;
                 // Sections are counted by plain text search. The count stops at the first n for
                 // which the text "customer"+n appears nowhere in the file, so sections are
@@ -134,16 +134,15 @@ namespace ProjectBalance31.Views
                 // section 1.
                 if (i == 0)
                 {
-                    ContentType = false;
+                    isCustomer = false;
                     while (strFile.Contains(string.Format("{0}{1}", titleProduct, i + 1)))
                     {
                         i++;
                     }
                 }
 
-                // ContentType 0 means customer and 1 means product. The flag above is true for
-                // customer, so it maps the other way round.
-                EntryPoint.vmDeviceIniFile.ContentType = ContentType == true ? 0 : 1;
+                // ContentType 0 means customer and 1 means product.
+                EntryPoint.vmDeviceIniFile.ContentType = isCustomer ? 0 : 1;
                 // The headers and the export titles follow the file's layout.
                 UpdateHeader();
                 if (EntryPoint.vmDeviceIniFile.IniData == null)
@@ -258,14 +257,14 @@ namespace ProjectBalance31.Views
             }
 
             string filePath = string.Empty;
-             SaveFileDialog openFileDlg = new SaveFileDialog();
-             openFileDlg.InitialDirectory = Environment.CurrentDirectory;
-             openFileDlg.RestoreDirectory = true;
-             openFileDlg.Filter = "Excel文件|*.xls;*.xlsx";
-             openFileDlg.DefaultExt = "xls";
-            if (openFileDlg.ShowDialog() == true)
+             SaveFileDialog saveFileDlg = new SaveFileDialog();
+             saveFileDlg.InitialDirectory = Environment.CurrentDirectory;
+             saveFileDlg.RestoreDirectory = true;
+             saveFileDlg.Filter = "Excel文件|*.xls;*.xlsx";
+             saveFileDlg.DefaultExt = "xls";
+            if (saveFileDlg.ShowDialog() == true)
             {
-                filePath = openFileDlg.FileName;
+                filePath = saveFileDlg.FileName;
             }
             if (string.IsNullOrWhiteSpace(filePath)) { return; }
 
@@ -417,7 +416,6 @@ namespace ProjectBalance31.Views
             try
             {
                 Dictionary<string, string> dictCode = new Dictionary<string, string>();
-                Dictionary<string, string> dictName = new Dictionary<string, string>();
 
                 if (EntryPoint.vmDeviceIniFile.ContentType == 0)
                 {
@@ -465,7 +463,6 @@ namespace ProjectBalance31.Views
                 }
 
                 dictCode.Clear(); dictCode = null;
-                dictName.Clear(); dictName = null;
 
                 return true;
             }
@@ -541,27 +538,27 @@ namespace ProjectBalance31.Views
                     iniFileHelper.IniWritevalue(sectionIndex, keyGeneralCustomer, "0");
 
 
-                    foreach (DeviceIniItem info2 in EntryPoint.vmDeviceIniFile.IniData)
+                    foreach (DeviceIniItem item in EntryPoint.vmDeviceIniFile.IniData)
                     {
-                        iniFileHelper.IniWritevalue(titleCustomer + info2.itemIndex.ToString(), keyCode, info2.code);
-                        iniFileHelper.IniWritevalue(titleCustomer + info2.itemIndex.ToString(), keyName, info2.name_Output);
+                        iniFileHelper.IniWritevalue(titleCustomer + item.itemIndex.ToString(), keyCode, item.code);
+                        iniFileHelper.IniWritevalue(titleCustomer + item.itemIndex.ToString(), keyName, item.name_Output);
                     }
                 }
                 else
                 {
                     //产品秤
-                    foreach (DeviceIniItem info2 in EntryPoint.vmDeviceIniFile.IniData)
+                    foreach (DeviceIniItem item in EntryPoint.vmDeviceIniFile.IniData)
                     {
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyCode, info2.code);
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyName, info2.name_Output);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyCode, item.code);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyName, item.name_Output);
                         // Blank numeric fields are written as "0", so the file never holds an
                         // empty lower, upper, tare or pieceWeight value.
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyLower, string.IsNullOrWhiteSpace(info2.lower) ? "0" : info2.lower);
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyUpper, string.IsNullOrWhiteSpace(info2.upper) ? "0" : info2.upper);
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyTare, string.IsNullOrWhiteSpace(info2.tare) ? "0" : info2.tare);
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyPieceWeight, string.IsNullOrWhiteSpace(info2.pieceWeight) ? "0" : info2.pieceWeight);
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keyType, info2.type_Output);
-                        iniFileHelper.IniWritevalue(titleProduct + info2.itemIndex.ToString(), keySpecification, info2.specification_Output);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyLower, string.IsNullOrWhiteSpace(item.lower) ? "0" : item.lower);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyUpper, string.IsNullOrWhiteSpace(item.upper) ? "0" : item.upper);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyTare, string.IsNullOrWhiteSpace(item.tare) ? "0" : item.tare);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyPieceWeight, string.IsNullOrWhiteSpace(item.pieceWeight) ? "0" : item.pieceWeight);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keyType, item.type_Output);
+                        iniFileHelper.IniWritevalue(titleProduct + item.itemIndex.ToString(), keySpecification, item.specification_Output);
                     }
                 }
 

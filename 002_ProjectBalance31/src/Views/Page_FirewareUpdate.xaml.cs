@@ -251,8 +251,7 @@ namespace ProjectBalance31.Views
             // The dialog opens in the process's current directory. If the user cancels, the
             // earlier choice stays as it was.
             openFileDialog.InitialDirectory = System.Environment.CurrentDirectory;
-            var res = openFileDialog.ShowDialog();
-            if (res == true)
+            if (openFileDialog.ShowDialog() == true)
             {
                 EntryPoint.vmFirewareUpdate.FilePath = openFileDialog.FileName;
                 EntryPoint.vmFirewareUpdate.FileName = openFileDialog.SafeFileName;

@@ -173,8 +173,8 @@ namespace ProjectBalance31.Views
                     }
                     if (res != null && res.Success && res.Data != null)
                     {
-                        int ll = res.Data.Count;
-                        for (int i = 0; i < ll; i++)
+                        int count = res.Data.Count;
+                        for (int i = 0; i < count; i++)
                         {
                             // ID is a display row number from 1 to n in server order, not a server
                             // key. For example, three accounts get 1, 2 and 3. Records are
