@@ -38,10 +38,9 @@ namespace CommonUtility
                         // DBNull becomes null; assigning null to a value-type property throws, and
                         // a column type that differs from the property type is not converted.
                         object value = row[column.ColumnName] != DBNull.Value && row[column.ColumnName] != null ? row[column.ColumnName] : null;
-                        object[] temp = { value };
                         // The set goes through the reflected type by name, so a public setter is
                         // required; a mismatch raises an exception out of this method.
-                        property.ReflectedType.InvokeMember(property.Name, BindingFlags.SetProperty, null, target, temp);
+                        property.ReflectedType.InvokeMember(property.Name, BindingFlags.SetProperty, null, target, new object[] { value });
                     }
                 }
             }
@@ -122,13 +121,11 @@ namespace CommonUtility
                     System.Collections.ArrayList tempList = new System.Collections.ArrayList();
                     foreach (PropertyInfo pi in propertys)
                     {
-                        object obj = pi.GetValue(list[i], null);
-                        tempList.Add(obj);
+                        tempList.Add(pi.GetValue(list[i], null));
                     }
-                    object[] array = tempList.ToArray();
                     // Passing true calls AcceptChanges, so loaded rows are Unchanged rather than
                     // Added.
-                    result.LoadDataRow(array, true);
+                    result.LoadDataRow(tempList.ToArray(), true);
                 }
             }
             return result;
@@ -159,8 +156,7 @@ namespace CommonUtility
             DataTable result = new DataTable();
             if (list.Count > 0)
             {
-                T temp = list[0];
-                var props = temp.GetType().GetProperties();
+                var props = list[0].GetType().GetProperties();
 
                 foreach (PropertyInfo pi in props)
                 {
@@ -184,8 +180,7 @@ namespace CommonUtility
                     {
                         if (propertyNameList.Count == 0)
                         {
-                            object obj = pi.GetValue(list[i], null);
-                            tempList.Add(obj);
+                            tempList.Add(pi.GetValue(list[i], null));
                         }
                         else
                         {
@@ -193,13 +188,11 @@ namespace CommonUtility
                             // lines up with the column list.
                             if (propertyNameList.Contains(pi.Name))
                             {
-                                object obj = pi.GetValue(list[i], null);
-                                tempList.Add(obj);
+                                tempList.Add(pi.GetValue(list[i], null));
                             }
                         }
                     }
-                    object[] array = tempList.ToArray();
-                    result.LoadDataRow(array, true);
+                    result.LoadDataRow(tempList.ToArray(), true);
                 }
             }
   
@@ -218,8 +211,7 @@ namespace CommonUtility
             DataTable result = new DataTable();
             if (list.Count > 0)
             {
-                T tem = list[0];
-                var props = tem.GetType().GetProperties();
+                var props = list[0].GetType().GetProperties();
                 // Column order follows the dictionary's key order; keys with no matching property
                 // are skipped in both the header and the rows, keeping values aligned.
                 var propNames = propertyNameShowName.Keys.ToList();
@@ -240,12 +232,10 @@ namespace CommonUtility
                     {
                         if (props.Any(o => o.Name == prop))
                         {
-                            object obj = props.First(o => o.Name == prop).GetValue(list[i], null);
-                            tempList.Add(obj);
+                            tempList.Add(props.First(o => o.Name == prop).GetValue(list[i], null));
                         }
                     }
-                    object[] array = tempList.ToArray();
-                    result.LoadDataRow(array, true);
+                    result.LoadDataRow(tempList.ToArray(), true);
                 }
             }
             return result;
